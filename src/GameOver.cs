@@ -85,8 +85,8 @@ public class GameOver : MonoBehaviour {
 					adBool = false;
 				}
 			}
-			// Overwritten below by the stored "Earning" value, so this zero is only briefly shown.
-			Earning.text = "0";
+			// A crash earns nothing: the lines below show and add this zero.
+			PlayerPrefs.SetInt("Earning", 0);
 		}
 		
 		// Covers replaying an older episode: Next is enabled whenever a later episode is already
@@ -96,8 +96,7 @@ public class GameOver : MonoBehaviour {
 			Next.GetComponent<Button>().interactable = true;
 		}
 		
-		// Runs on every visit to this screen, crash included, so the stored Earning is added each
-		// time.
+		// Runs on every visit to this screen and adds the stored Earning, 0 after a crash.
 		PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning")+ PlayerPrefs.GetInt("Earning"));
 		_Total_Earning.text = PlayerPrefs.GetInt("TotalEarning").ToString ();
 		Earning.text = PlayerPrefs.GetInt("Earning").ToString ();

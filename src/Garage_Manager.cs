@@ -86,6 +86,8 @@ public class Garage_Manager : MonoBehaviour {
 
 		PlayerPrefs.SetInt ("TotalEarning", PlayerPrefs.GetInt ("TotalEarning") + 500);
 
+		_TotalEarning.text = PlayerPrefs.GetInt("TotalEarning").ToString();
+
 		if(adBool)
 		{
 			if(Advertisement.IsReady ())

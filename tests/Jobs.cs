@@ -83,6 +83,7 @@ public class Jobs {
 		{
 			Engine.Tap("WatchThis");
 		}
+		Assert.Equal("3000", Find("_TotalEarning").GetComponent<Text>().text);
 		Engine.Tap("_Buy_Auto");
 		Assert.Equal(0, PlayerPrefs.GetInt("TotalEarning"));
 		Assert.Equal(1, PlayerPrefs.GetInt("AutoMobile11"));
@@ -194,13 +195,16 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void CrashFailsTheEpisode()
+	public void CrashFailsTheEpisodeAndPaysNothing()
 	{
+		PlayerPrefs.SetInt("TotalEarning", 700);
 		Engine.Load("Episode1");
 		Engine.Enter("LimitOut");
 		Engine.Frame(0.1f);
 		Assert.Equal("GameOver", Engine.scene);
 		Assert.True(Shown("_Episode_Failed") && !Shown("_Episode_Completed"));
+		Assert.Equal("0", Find("Earning").GetComponent<Text>().text);
+		Assert.Equal(700, PlayerPrefs.GetInt("TotalEarning"));
 	}
 
 	[Fact]
