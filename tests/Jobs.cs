@@ -89,6 +89,8 @@ public class Jobs {
 		Assert.Equal(1, PlayerPrefs.GetInt("AutoMobile11"));
 		Assert.True(next.interactable && !Shown("_Buy"));
 		GoesOnWith(1);
+		Engine.Load("Garage");
+		Assert.Equal(3000, PlayerPrefs.GetInt("CostAutoMobile1"));
 	}
 
 	[Fact]
@@ -219,7 +221,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void ResultsGoOnToTheNextEpisodeWithoutUnlockingOnReplay()
+	public void ResultsGoOnToTheNextEpisodeWithoutUnlockingOnReplayOrPastTheLast()
 	{
 		PlayerPrefs.SetInt("UnlockedEpisodes", 3);
 		PlayerPrefs.SetInt("CurrentEpisode", 1);
@@ -233,5 +235,11 @@ public class Jobs {
 		Assert.Equal("GameOver", Engine.scene);
 		Engine.Wait(0.2f);
 		Assert.Equal("Episode1", Engine.scene);
+		PlayerPrefs.SetInt("UnlockedEpisodes", 20);
+		PlayerPrefs.SetInt("CurrentEpisode", 20);
+		PlayerPrefs.SetString("GameOver", "MissionCompleted");
+		Engine.Load("GameOver");
+		Assert.Equal(20, PlayerPrefs.GetInt("UnlockedEpisodes"));
+		Assert.False(Find("Next").GetComponent<Button>().interactable);
 	}
 }
