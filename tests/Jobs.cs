@@ -220,13 +220,18 @@ public class Jobs {
 		Assert.True(Shown("_Episode_Failed"));
 	}
 
+	static void Completed(int unlocked, int current)
+	{
+		PlayerPrefs.SetInt("UnlockedEpisodes", unlocked);
+		PlayerPrefs.SetInt("CurrentEpisode", current);
+		PlayerPrefs.SetString("GameOver", "MissionCompleted");
+		Engine.Load("GameOver");
+	}
+
 	[Fact]
 	public void ResultsGoOnToTheNextEpisodeWithoutUnlockingOnReplayOrPastTheLast()
 	{
-		PlayerPrefs.SetInt("UnlockedEpisodes", 3);
-		PlayerPrefs.SetInt("CurrentEpisode", 1);
-		PlayerPrefs.SetString("GameOver", "MissionCompleted");
-		Engine.Load("GameOver");
+		Completed(3, 1);
 		Assert.Equal(3, PlayerPrefs.GetInt("UnlockedEpisodes"));
 		Assert.True(Find("Next").GetComponent<Button>().interactable);
 		Engine.Tap("_Next_Episode");
@@ -235,10 +240,7 @@ public class Jobs {
 		Assert.Equal("GameOver", Engine.scene);
 		Engine.Wait(0.2f);
 		Assert.Equal("Episode1", Engine.scene);
-		PlayerPrefs.SetInt("UnlockedEpisodes", 20);
-		PlayerPrefs.SetInt("CurrentEpisode", 20);
-		PlayerPrefs.SetString("GameOver", "MissionCompleted");
-		Engine.Load("GameOver");
+		Completed(20, 20);
 		Assert.Equal(20, PlayerPrefs.GetInt("UnlockedEpisodes"));
 		Assert.False(Find("Next").GetComponent<Button>().interactable);
 	}
