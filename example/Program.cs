@@ -207,7 +207,7 @@ public static class Program {
 	static void Show()
 	{
 		Console.WriteLine("== " + Engine.scene);
-		foreach(GameObject root in Engine.objects.Where(o => o.transform.parent == null).ToList())
+		foreach(GameObject root in Engine.objects.Where(o => o.transform.parent == null))
 		{
 			Show(root.transform, "  ");
 		}

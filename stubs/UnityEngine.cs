@@ -17,8 +17,7 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			GameObject found = Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponent<T>() != null);
-			return found == null ? null : found.GetComponent<T>();
+			return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
 		}
 	}
 
@@ -297,11 +296,11 @@ namespace UnityEngine
 		{
 			Wake();
 			GameObject target = objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-			GameObject underside = objects.FirstOrDefault(o => o.tag == "Underside" && o.activeInHierarchy && o.GetComponent<Collider>() != null);
+			Collider underside = objects.Where(o => o.tag == "Underside" && o.activeInHierarchy).Select(o => o.GetComponent<Collider>()).FirstOrDefault(c => c != null);
 			if (target == null || underside == null) return false;
 			if (target.GetComponent<Collider>().enabled)
 				foreach (MonoBehaviour script in target.components.OfType<MonoBehaviour>().ToList())
-					Call(script, "OnTriggerEnter", underside.GetComponent<Collider>());
+					Call(script, "OnTriggerEnter", underside);
 			return true;
 		}
 
