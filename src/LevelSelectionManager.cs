@@ -39,9 +39,9 @@ public class LevelSelectionManager : MonoBehaviour {
 	public void Load_Episode_Clicked(string Episode_Name)
 	{
 		_Loading.SetActive(true);
-		// Matches by substring, so a later digit match overwrites an earlier one, e.g. "Episode12"
-		// ends on 2 if fewer than 13 children.
-		for(int i = 1 ; i < _Episode_Container.transform.childCount; i ++)
+		// Matches by substring in rising order, so the whole number, matched last, wins, e.g.
+		// "Episode12" ends on 12; child i holds episode i+1, so the last episode is childCount.
+		for(int i = 1 ; i <= _Episode_Container.transform.childCount; i ++)
 		{
 			if(Episode_Name.Contains(i.ToString()))
 			{

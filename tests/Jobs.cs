@@ -112,6 +112,8 @@ public class Jobs {
 	{
 		Engine.Load("EpisodeSelection");
 		Assert.Equal(new[] { "Episode1" }, Engine.objects.Where(o => o.GetComponent<Button>()?.interactable == true).Select(o => o.name));
+		Engine.Tap("Load_Episode_Clicked", "Episode20");
+		Assert.Equal(20, PlayerPrefs.GetInt("CurrentEpisode"));
 		Engine.Tap("Load_Episode_Clicked", "Episode3");
 		Engine.Frame(0.1f);
 		Assert.Equal(3, PlayerPrefs.GetInt("CurrentEpisode"));
