@@ -3,11 +3,13 @@ using GoogleMobileAds.Api;
 
 public class Banner : MonoBehaviour {
 	
+	BannerView bannerView;
+	
 	void Start()
 	{
 		
-		// Banner is created each time this object starts; no reference is kept.
-		BannerView bannerView = new BannerView("YOUR_ADMOB_BANNER_ID", AdSize.Banner, AdPosition.TopLeft);
+		// Banner is created each time this object starts and destroyed with it.
+		bannerView = new BannerView("YOUR_ADMOB_BANNER_ID", AdSize.Banner, AdPosition.TopLeft);
 		AdRequest request = new AdRequest.Builder().Build();
 		
 		bannerView.LoadAd(request);
@@ -15,5 +17,10 @@ public class Banner : MonoBehaviour {
 	
 	void Update()
 	{
+	}
+	
+	void OnDestroy()
+	{
+		bannerView.Destroy();
 	}
 }

@@ -140,4 +140,9 @@ public class GameManager : MonoBehaviour {
 		yield return asyn;
 	}
 	
+	void OnDestroy()
+	{
+		interstitial.Destroy();
+	}
+	
 }

@@ -209,4 +209,9 @@ public class Garage_Manager : MonoBehaviour {
 			_Next.GetComponent<Button>().interactable = true;
 		}
 	}
+	
+	void OnDestroy()
+	{
+		interstitial.Destroy();
+	}
 }

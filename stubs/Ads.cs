@@ -24,6 +24,8 @@ namespace GoogleMobileAds.Api
 		public BannerView(string adUnitId, AdSize size, AdPosition position) { id = adUnitId; }
 
 		public void LoadAd(AdRequest request) { Console.WriteLine("Ad: AdMob banner " + id + " shown"); }
+
+		public void Destroy() { }
 	}
 
 	public class InterstitialAd
@@ -38,6 +40,8 @@ namespace GoogleMobileAds.Api
 		public bool IsLoaded() { return loaded; }
 
 		public void Show() { Console.WriteLine("Ad: AdMob interstitial " + id + " shown"); }
+
+		public void Destroy() { loaded = false; }
 	}
 }
 

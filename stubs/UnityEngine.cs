@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine, which can't be had outside Unity: only the members the game's
-// scripts call, the engine's life cycle (Awake, Start, Update, coroutines, scene loads), and the
-// host side (Engine) that the example program and the tests drive. Nothing is drawn.
+// scripts call, the engine's life cycle (Awake, Start, Update, coroutines, scene loads, OnDestroy),
+// and the host side (Engine) that the example program and the tests drive. Nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -252,6 +252,8 @@ namespace UnityEngine
 
 		public static void Load(string name)
 		{
+			foreach (MonoBehaviour script in Scripts())
+				if (script.awoken) Call(script, "OnDestroy");
 			objects.Clear();
 			routines.Clear();
 			next = null;
