@@ -63,7 +63,7 @@ public class GameOver : MonoBehaviour {
 			{
 				PlayerPrefs.SetInt("UnlockedEpisodes", PlayerPrefs.GetInt("UnlockedEpisodes")+1);
 				
-				Next.GetComponent<Button>().interactable = true;
+				Next.interactable = true;
 			}
 		}
 		
@@ -93,7 +93,7 @@ public class GameOver : MonoBehaviour {
 		// unlocked.
 		if(PlayerPrefs.GetInt("UnlockedEpisodes") > PlayerPrefs.GetInt("CurrentEpisode"))
 		{
-			Next.GetComponent<Button>().interactable = true;
+			Next.interactable = true;
 		}
 		
 		// Runs on every visit to this screen and adds the stored Earning, 0 after a crash.

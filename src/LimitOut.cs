@@ -9,7 +9,7 @@ public class LimitOut : MonoBehaviour {
 	void OnTriggerEnter (Collider col) 
 	{
 		
-		if(col.GetComponent<Collider>().tag == "Underside")
+		if(col.tag == "Underside")
 		{
 			PlayerPrefs.SetString("GameOver", "Crashed");
 			Application.LoadLevelAsync("GameOver");

@@ -68,7 +68,7 @@ public class ParkingManager : MonoBehaviour {
 	void OnTriggerEnter(Collider col) 
 	{
 		
-		if(col.GetComponent<Collider>().tag == "Underside")
+		if(col.tag == "Underside")
 		{
 			vcol = col.gameObject;
 			
@@ -130,7 +130,7 @@ public class ParkingManager : MonoBehaviour {
 			
 		}
 		
-		if(col.GetComponent<Collider>().tag == "People")
+		if(col.tag == "People")
 		{
 			col.gameObject.SetActive(false);
 		}
@@ -160,7 +160,7 @@ public class ParkingManager : MonoBehaviour {
 
 		// Runs even after a drop, shortly after the results scene has been requested at 1.5
 		// seconds.
-		FindObjectOfType<GameManager>().GetComponent<GameManager>().Set_Drop_Stop();
+		FindObjectOfType<GameManager>().Set_Drop_Stop();
 		
 		Hud.transform.GetComponent<Rotation>().enabled = true;
 
