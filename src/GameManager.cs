@@ -58,13 +58,13 @@ public class GameManager : MonoBehaviour {
 		_Pickup_Stops.transform.GetChild(0).gameObject.SetActive(true);
 
 		// Child 3 of a stop is the point the guide arrow aims at.
-		FindObjectOfType<LookTar>()._Tar = _Pickup_Stops.transform.GetChild(0).transform.GetChild(3).transform;
+		FindObjectOfType<LookTar>()._Tar = _Pickup_Stops.transform.GetChild(0).GetChild(3);
 
 		// Integer Range excludes the maximum, so location is 3, 4 or 5.
 		location = Random.Range (3, 6);
 					
-		_Limos.transform.GetChild (PlayerPrefs.GetInt ("Auto")).transform.position = _Limos.transform.GetChild (location).transform.position;
-		_Limos.transform.GetChild (PlayerPrefs.GetInt ("Auto")).transform.rotation = _Limos.transform.GetChild (location).transform.rotation;
+		_Limos.transform.GetChild (PlayerPrefs.GetInt ("Auto")).position = _Limos.transform.GetChild (location).position;
+		_Limos.transform.GetChild (PlayerPrefs.GetInt ("Auto")).rotation = _Limos.transform.GetChild (location).rotation;
 	}
 
 	public void Set_Drop_Stop()
@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour {
 
 		_Drop_Stops.transform.GetChild(_Station_Drop_Flag).gameObject.SetActive(true);
 
-		FindObjectOfType<LookTar>()._Tar = _Drop_Stops.transform.GetChild(_Station_Drop_Flag).transform.GetChild(3).transform;
+		FindObjectOfType<LookTar>()._Tar = _Drop_Stops.transform.GetChild(_Station_Drop_Flag).GetChild(3);
 
 	}
 

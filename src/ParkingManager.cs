@@ -44,7 +44,7 @@ public class ParkingManager : MonoBehaviour {
 
 		// Sibling child 2 is the walk target; child 1 is the walking passenger and child 4 the
 		// parking pose.
-		target = this.transform.parent.GetChild(2).transform;
+		target = this.transform.parent.GetChild(2);
 	}
 		
 		
@@ -57,9 +57,9 @@ public class ParkingManager : MonoBehaviour {
 			{
 				if(this.transform.parent.GetChild(i).gameObject.activeInHierarchy == true)
 				{
-					this.transform.parent.GetChild(i).transform.LookAt(target);
+					this.transform.parent.GetChild(i).LookAt(target);
 
-					this.transform.parent.GetChild(i).transform.Translate(Vector3.forward*Time.deltaTime);
+					this.transform.parent.GetChild(i).Translate(Vector3.forward*Time.deltaTime);
 				}
 			}
 		}
@@ -84,20 +84,20 @@ public class ParkingManager : MonoBehaviour {
 			col.transform.parent.parent.GetChild(7).gameObject.SetActive(true);
 			
 			
-			col.transform.parent.parent.transform.position = this.transform.parent.GetChild(4).transform.position;
-			col.transform.parent.parent.transform.rotation = this.transform.parent.GetChild(4).transform.rotation;
+			col.transform.parent.parent.position = this.transform.parent.GetChild(4).position;
+			col.transform.parent.parent.rotation = this.transform.parent.GetChild(4).rotation;
 			
 			rig_Body = col.transform.parent.parent.gameObject.GetComponent<Rigidbody>();
 			
 			transform.parent.GetChild(0).gameObject.SetActive(true);
 			
-			Control.gameObject.SetActive(false);
+			Control.SetActive(false);
 			
 			Hud.transform.GetComponent<Rotation>().enabled = false;
 			
-			Map.gameObject.SetActive(false);
+			Map.SetActive(false);
 
-			Traffic.gameObject.SetActive(false);
+			Traffic.SetActive(false);
 
 			StartCoroutine("Auto_Resume");
 			
@@ -141,7 +141,7 @@ public class ParkingManager : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(4);
 
-		Control.gameObject.SetActive(true);
+		Control.SetActive(true);
 		
 		// Adds 500 per stop, including the final drop, whose results screen adds Earning again.
 		PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning") + 500);
@@ -164,9 +164,9 @@ public class ParkingManager : MonoBehaviour {
 		
 		Hud.transform.GetComponent<Rotation>().enabled = true;
 
-		Map.gameObject.SetActive(true);
+		Map.SetActive(true);
 		
-		Traffic.gameObject.SetActive(true);
+		Traffic.SetActive(true);
 		
 		StopCoroutine("Auto_Resume");
 	}
