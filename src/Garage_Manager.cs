@@ -67,9 +67,9 @@ public class Garage_Manager : MonoBehaviour {
 
 				// Price key is "Cost" plus the child name; ownership key is the child name plus
 				// its index.
-				PlayerPrefs.SetInt("Cost" + _Container.transform.GetChild(i).name.ToString(), PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(i).name.ToString())+3000);
+				PlayerPrefs.SetInt("Cost" + _Container.transform.GetChild(i).name, PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(i).name)+3000);
 				
-				Debug.Log(PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(i).name.ToString()));
+				Debug.Log(PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(i).name));
 			}
 		}
 		
@@ -171,11 +171,11 @@ public class Garage_Manager : MonoBehaviour {
 	
 	public void Bought_Or_Not_Check()
 	{
-		_Curent_Auto_Price.text = PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(index).name.ToString()).ToString();
+		_Curent_Auto_Price.text = PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(index).name).ToString();
 		
 		// Owned check uses name plus index, so reordering children changes which key a vehicle
 		// reads.
-		if(PlayerPrefs.GetInt(_Container.transform.GetChild(index).name.ToString()+index.ToString()) == 1)
+		if(PlayerPrefs.GetInt(_Container.transform.GetChild(index).name+index.ToString()) == 1)
 		{
 			_Next.GetComponent<Button>().interactable = true;
 			_Curent_Auto_Price.text = string.Empty;
@@ -192,15 +192,15 @@ public class Garage_Manager : MonoBehaviour {
 	{
 		// Purchase only when earnings cover the price; otherwise nothing changes and no message is
 		// shown.
-		if(PlayerPrefs.GetInt("TotalEarning") >= PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(index).name.ToString()))
+		if(PlayerPrefs.GetInt("TotalEarning") >= PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(index).name))
 		{
-			PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning")-PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(index).name.ToString()));
+			PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning")-PlayerPrefs.GetInt("Cost" + _Container.transform.GetChild(index).name));
 			
 			_TotalEarning.text = PlayerPrefs.GetInt("TotalEarning").ToString();
 			
 			_TotalEarning.transform.GetComponent<Animation>().CrossFade("Blinko");
 			
-			PlayerPrefs.SetInt(_Container.transform.GetChild(index).name.ToString()+index.ToString(), 1);
+			PlayerPrefs.SetInt(_Container.transform.GetChild(index).name+index.ToString(), 1);
 			
 			_Curent_Auto_Price.text = string.Empty;
 			

@@ -69,9 +69,9 @@ public class MySelectionScript : MonoBehaviour {
 	}
 
 	public void Buy_Or_NotBough(){
-		AutoPrice.text = PlayerPrefs.GetInt ("Cost" + Container.transform.GetChild (index).name.ToString ()).ToString ();
+		AutoPrice.text = PlayerPrefs.GetInt ("Cost" + Container.transform.GetChild (index).name).ToString ();
 		// Enables Next for an owned vehicle but never disables it for an unowned one.
-		if(PlayerPrefs.GetInt(Container.transform.GetChild(index).name.ToString()+index.ToString()) == 1)
+		if(PlayerPrefs.GetInt(Container.transform.GetChild(index).name+index.ToString()) == 1)
 		{
 			_Next.interactable = true;
 		}
